@@ -150,6 +150,7 @@ namespace QuadeVo
                 log.WriteLine("QuadeVo Startup called.");
 
                 Application = new Microsoft.Office.Interop.Outlook.ApplicationClass();
+                Application.NewMail += new ApplicationEvents_11_NewMailEventHandler(Application_NewMail);
                 ns = (Microsoft.Office.Interop.Outlook.NameSpace)Application.GetNamespace("MAPI");
                 ns.Logon(missing, missing, null, null);
 

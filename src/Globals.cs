@@ -1,0 +1,7 @@
+namespace QuadeVo
+{
+    internal sealed partial class Globals
+    {
+        internal static QuadeVo QuadeVo;
+    }
+}

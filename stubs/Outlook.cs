@@ -1,0 +1,146 @@
+// Stand-in for Outlook's object model (Microsoft.Office.Interop.Outlook), which needs Outlook and COM: only what QuadeVo.cs uses,
+// working on a mailbox on disk. A mailbox is a folder with the subfolders Inbox, Sent Items and Deleted Items; each message is a
+// text file whose first line is its subject and whose last-write time is its received time.
+namespace Microsoft.Office.Interop.Outlook
+{
+    using System;
+    using System.IO;
+    using System.Linq;
+
+    public enum OlDefaultFolders
+    {
+        olFolderInbox,
+        olFolderSentMail,
+        olFolderDeletedItems
+    }
+
+    public delegate void ApplicationEvents_11_NewMailEventHandler();
+
+    public interface Application
+    {
+        NameSpace Session { get; }
+
+        event ApplicationEvents_11_NewMailEventHandler NewMail;
+
+        NameSpace GetNamespace(string Type);
+    }
+
+    public class ApplicationClass : Application
+    {
+        // The mailbox folder of the running Outlook; the host sets it before it loads the add-in.
+        public static string MailboxFolder;
+
+        private readonly NameSpace session;
+
+        public ApplicationClass()
+        {
+            this.session = new NameSpace(Path.GetFullPath(MailboxFolder), this);
+        }
+
+        public event ApplicationEvents_11_NewMailEventHandler NewMail;
+
+        public NameSpace Session
+        {
+            get { return this.session; }
+        }
+
+        public NameSpace GetNamespace(string Type)
+        {
+            return this.session;
+        }
+
+        internal void RaiseNewMail()
+        {
+            if (this.NewMail != null)
+            {
+                this.NewMail();
+            }
+        }
+    }
+
+    public class NameSpace
+    {
+        private static readonly string[] FolderNames = { "Inbox", "Sent Items", "Deleted Items" };
+        private readonly string mailbox;
+        private readonly ApplicationClass application;
+        private FileSystemWatcher inboxWatcher;
+
+        internal NameSpace(string mailbox, ApplicationClass application)
+        {
+            this.mailbox = mailbox;
+            this.application = application;
+        }
+
+        public void Logon(object Profile, object Password, object ShowDialog, object NewSession)
+        {
+            foreach (string name in FolderNames)
+            {
+                Directory.CreateDirectory(Path.Combine(this.mailbox, name));
+            }
+            this.inboxWatcher = new FileSystemWatcher(Path.Combine(this.mailbox, FolderNames[0]));
+            this.inboxWatcher.Created += (sender, e) => this.application.RaiseNewMail();
+            this.inboxWatcher.EnableRaisingEvents = true;
+        }
+
+        public void Logoff()
+        {
+            this.inboxWatcher.Dispose();
+        }
+
+        public MAPIFolder GetDefaultFolder(OlDefaultFolders FolderType)
+        {
+            return new MAPIFolder(Path.Combine(this.mailbox, FolderNames[(int)FolderType]), Path.Combine(this.mailbox, FolderNames[2]));
+        }
+    }
+
+    public class MAPIFolder
+    {
+        private readonly string path;
+        private readonly string deletedItems;
+
+        internal MAPIFolder(string path, string deletedItems)
+        {
+            this.path = path;
+            this.deletedItems = deletedItems;
+        }
+
+        public System.Collections.IEnumerable Items
+        {
+            get { return Directory.GetFiles(this.path).Select(file => new MailItem(file, this.deletedItems)).ToArray(); }
+        }
+    }
+
+    public class MailItem
+    {
+        private readonly string file;
+        private readonly string deletedItems;
+
+        internal MailItem(string file, string deletedItems)
+        {
+            this.file = file;
+            this.deletedItems = deletedItems;
+        }
+
+        public string Subject
+        {
+            get { return File.ReadLines(this.file).FirstOrDefault() ?? string.Empty; }
+        }
+
+        public DateTime ReceivedTime
+        {
+            get { return File.GetLastWriteTime(this.file); }
+        }
+
+        // Deleting from Deleted Items removes the message for good; from any other folder it moves it into Deleted Items.
+        public void Delete()
+        {
+            if (Path.GetDirectoryName(this.file) == this.deletedItems)
+            {
+                File.Delete(this.file);
+                return;
+            }
+            string target = Path.Combine(this.deletedItems, Path.GetFileName(this.file));
+            File.Move(this.file, File.Exists(target) ? target + "." + Guid.NewGuid().ToString("N") : target);
+        }
+    }
+}
