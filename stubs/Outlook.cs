@@ -89,36 +89,32 @@ namespace Microsoft.Office.Interop.Outlook
 
         public MAPIFolder GetDefaultFolder(OlDefaultFolders FolderType)
         {
-            return new MAPIFolder(Path.Combine(this.mailbox, FolderNames[(int)FolderType]), Path.Combine(this.mailbox, FolderNames[2]));
+            return new MAPIFolder(Path.Combine(this.mailbox, FolderNames[(int)FolderType]));
         }
     }
 
     public class MAPIFolder
     {
         private readonly string path;
-        private readonly string deletedItems;
 
-        internal MAPIFolder(string path, string deletedItems)
+        internal MAPIFolder(string path)
         {
             this.path = path;
-            this.deletedItems = deletedItems;
         }
 
         public System.Collections.IEnumerable Items
         {
-            get { return Directory.GetFiles(this.path).Select(file => new MailItem(file, this.deletedItems)).ToArray(); }
+            get { return Directory.GetFiles(this.path).Select(file => new MailItem(file)).ToArray(); }
         }
     }
 
     public class MailItem
     {
         private readonly string file;
-        private readonly string deletedItems;
 
-        internal MailItem(string file, string deletedItems)
+        internal MailItem(string file)
         {
             this.file = file;
-            this.deletedItems = deletedItems;
         }
 
         public string Subject
@@ -134,12 +130,14 @@ namespace Microsoft.Office.Interop.Outlook
         // Deleting from Deleted Items removes the message for good; from any other folder it moves it into Deleted Items.
         public void Delete()
         {
-            if (Path.GetDirectoryName(this.file) == this.deletedItems)
+            string folder = Path.GetDirectoryName(this.file);
+            string deletedItems = Path.Combine(Path.GetDirectoryName(folder), "Deleted Items");
+            if (folder == deletedItems)
             {
                 File.Delete(this.file);
                 return;
             }
-            string target = Path.Combine(this.deletedItems, Path.GetFileName(this.file));
+            string target = Path.Combine(deletedItems, Path.GetFileName(this.file));
             File.Move(this.file, File.Exists(target) ? target + "." + Guid.NewGuid().ToString("N") : target);
         }
     }
