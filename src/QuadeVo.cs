@@ -7,6 +7,7 @@ namespace QuadeVo
     using Microsoft.Office.Interop.Outlook;
 
     using System.Diagnostics;
+    using System.Linq;
     using System.Threading;
 
     [Microsoft.VisualStudio.Tools.Applications.Runtime.StartupObjectAttribute(0), System.Security.Permissions.PermissionSet(System.Security.Permissions.SecurityAction.Demand, Name = "FullTrust")]
@@ -149,7 +150,6 @@ namespace QuadeVo
                 log = TorteBex.Logging.Logger.Instance;
                 log.WriteLine("QuadeVo Startup called.");
 
-                Application = new Microsoft.Office.Interop.Outlook.ApplicationClass();
                 Application.NewMail += new ApplicationEvents_11_NewMailEventHandler(Application_NewMail);
                 ns = (Microsoft.Office.Interop.Outlook.NameSpace)Application.GetNamespace("MAPI");
                 ns.Logon(missing, missing, null, null);
@@ -160,7 +160,8 @@ namespace QuadeVo
                 }
 
                 new Microsoft.Office.Interop.Outlook.ApplicationClass();
-                TimerCallback callback = new TimerCallback(PeriodicCheck_Elapsed);
+                SynchronizationContext context = new WindowsFormsSynchronizationContext();
+                TimerCallback callback = new TimerCallback(state => context.Post(PeriodicCheck_Elapsed, state));
                 this.PeriodicCheck = new System.Threading.Timer(callback, null, 200, CheckInterval);
 
                 log.WriteLine("QuadeVo Started.");
@@ -197,7 +198,7 @@ namespace QuadeVo
             {
                 DateTime dtNow = System.DateTime.Now;
                 MAPIFolder olInbox = (MAPIFolder)this.Application.Session.GetDefaultFolder(OlDefaultFolders.olFolderInbox);
-                foreach (MailItem item in olInbox.Items)
+                foreach (MailItem item in olInbox.Items.OfType<MailItem>().ToList())
                 {
                     if (item.Subject.IndexOf(UniqueTorteBexTestMessageIdentifier) >= 0)
                     {
@@ -216,6 +217,7 @@ namespace QuadeVo
                 StackTrace st = new StackTrace(true);
                 StackFrame sf = st.GetFrame(1);
                 string error = "Error in " + sf.GetMethod().Name + "(" + sf.GetFileName() + " - Line#" + sf.GetFileLineNumber() + "): " + exCOM.Message + ":MAPICODE=" + exCOM.ErrorCode.ToString();
+                this.log.WriteLine(error + "\r\n");
             }
             catch (System.Exception ex)
             {
@@ -233,7 +235,7 @@ namespace QuadeVo
             try
             {
                 MAPIFolder olDeleted = (MAPIFolder)this.Application.Session.GetDefaultFolder(OlDefaultFolders.olFolderDeletedItems);
-                foreach (MailItem item in olDeleted.Items)
+                foreach (MailItem item in olDeleted.Items.OfType<MailItem>().ToList())
                 {
                     if (item.Subject.IndexOf(UniqueTorteBexTestMessageIdentifier) >= 0)
                     {
@@ -247,6 +249,7 @@ namespace QuadeVo
                 StackTrace st = new StackTrace(true);
                 StackFrame sf = st.GetFrame(1);
                 string error = "Error in " + sf.GetMethod().Name + "(" + sf.GetFileName() + " - Line#" + sf.GetFileLineNumber() + "): " + exCOM.Message + ":MAPICODE=" + exCOM.ErrorCode.ToString();
+                this.log.WriteLine(error + "\r\n");
             }
             catch (System.Exception ex)
             {
@@ -263,7 +266,7 @@ namespace QuadeVo
             try
             {
                 MAPIFolder olOutbox = (MAPIFolder)this.Application.Session.GetDefaultFolder(OlDefaultFolders.olFolderSentMail);
-                foreach (MailItem item in olOutbox.Items)
+                foreach (MailItem item in olOutbox.Items.OfType<MailItem>().ToList())
                 {
                     if (item.Subject.IndexOf(UniqueTorteBexTestMessageIdentifier) >= 0)
                     {
@@ -277,6 +280,7 @@ namespace QuadeVo
                 StackTrace st = new StackTrace(true);
                 StackFrame sf = st.GetFrame(1);
                 string error = "Error in " + sf.GetMethod().Name + "(" + sf.GetFileName() + " - Line#" + sf.GetFileLineNumber() + "): " + exCOM.Message + ":MAPICODE=" + exCOM.ErrorCode.ToString();
+                this.log.WriteLine(error + "\r\n");
             }
             catch (System.Exception ex)
             {
@@ -290,6 +294,10 @@ namespace QuadeVo
         private void QuadeVo_Shutdown(object sender, System.EventArgs e)
         {
             this.log.WriteLine("QuadeVo Shutdown called.");
+            if (this.PeriodicCheck != null)
+            {
+                this.PeriodicCheck.Dispose();
+            }
             if (ns != null)
             {
                 ns.Logoff();

@@ -1,11 +1,14 @@
 // Stand-in for Outlook's object model (Microsoft.Office.Interop.Outlook), which needs Outlook and COM: only what QuadeVo.cs uses,
 // working on a mailbox on disk. A mailbox is a folder with the subfolders Inbox, Sent Items and Deleted Items; each message is a
-// text file whose first line is its subject and whose last-write time is its received time.
+// text file whose first line is its subject and whose last-write time is its received time; a file ending in .report is a
+// delivery report. As in Outlook, the application belongs to the thread that made it (Outlook's main thread, which runs a
+// message loop): its Session refuses calls from other threads, and NewMail is raised on that thread.
 namespace Microsoft.Office.Interop.Outlook
 {
     using System;
     using System.IO;
     using System.Linq;
+    using System.Threading;
 
     public enum OlDefaultFolders
     {
@@ -31,6 +34,8 @@ namespace Microsoft.Office.Interop.Outlook
         public static string MailboxFolder;
 
         private readonly NameSpace session;
+        private readonly Thread thread = Thread.CurrentThread;
+        private readonly SynchronizationContext context = SynchronizationContext.Current ?? new SynchronizationContext();
 
         public ApplicationClass()
         {
@@ -41,7 +46,14 @@ namespace Microsoft.Office.Interop.Outlook
 
         public NameSpace Session
         {
-            get { return this.session; }
+            get
+            {
+                if (Thread.CurrentThread != this.thread)
+                {
+                    throw new System.Runtime.InteropServices.COMException("Called from another thread", unchecked((int)0x8001010E));
+                }
+                return this.session;
+            }
         }
 
         public NameSpace GetNamespace(string Type)
@@ -51,10 +63,13 @@ namespace Microsoft.Office.Interop.Outlook
 
         internal void RaiseNewMail()
         {
-            if (this.NewMail != null)
+            this.context.Post(state =>
             {
-                this.NewMail();
-            }
+                if (this.NewMail != null)
+                {
+                    this.NewMail();
+                }
+            }, null);
         }
     }
 
@@ -104,8 +119,17 @@ namespace Microsoft.Office.Interop.Outlook
 
         public System.Collections.IEnumerable Items
         {
-            get { return Directory.GetFiles(this.path).Select(file => new MailItem(file)).ToArray(); }
+            get
+            {
+                return Directory.GetFiles(this.path).OrderBy(file => file, StringComparer.Ordinal)
+                    .Select(file => file.EndsWith(".report") ? (object)new ReportItem() : new MailItem(file)).ToArray();
+            }
         }
+    }
+
+    // A delivery report: an item of a folder, but not a mail item.
+    public class ReportItem
+    {
     }
 
     public class MailItem
