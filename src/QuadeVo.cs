@@ -151,7 +151,7 @@ namespace QuadeVo
                 log.WriteLine("QuadeVo Startup called.");
 
                 Application.NewMail += new ApplicationEvents_11_NewMailEventHandler(Application_NewMail);
-                ns = (Microsoft.Office.Interop.Outlook.NameSpace)Application.GetNamespace("MAPI");
+                ns = Application.GetNamespace("MAPI");
                 ns.Logon(missing, missing, null, null);
 
                 if (!int.TryParse(ConfigurationManager.AppSettings["CheckInterval"], out CheckInterval))
@@ -197,7 +197,7 @@ namespace QuadeVo
             try
             {
                 DateTime dtNow = System.DateTime.Now;
-                MAPIFolder olInbox = (MAPIFolder)this.Application.Session.GetDefaultFolder(OlDefaultFolders.olFolderInbox);
+                MAPIFolder olInbox = this.Application.Session.GetDefaultFolder(OlDefaultFolders.olFolderInbox);
                 foreach (MailItem item in olInbox.Items.OfType<MailItem>().ToList())
                 {
                     if (item.Subject.IndexOf(UniqueTorteBexTestMessageIdentifier) >= 0)
@@ -234,7 +234,7 @@ namespace QuadeVo
         {
             try
             {
-                MAPIFolder olDeleted = (MAPIFolder)this.Application.Session.GetDefaultFolder(OlDefaultFolders.olFolderDeletedItems);
+                MAPIFolder olDeleted = this.Application.Session.GetDefaultFolder(OlDefaultFolders.olFolderDeletedItems);
                 foreach (MailItem item in olDeleted.Items.OfType<MailItem>().ToList())
                 {
                     if (item.Subject.IndexOf(UniqueTorteBexTestMessageIdentifier) >= 0)
@@ -265,7 +265,7 @@ namespace QuadeVo
 
             try
             {
-                MAPIFolder olOutbox = (MAPIFolder)this.Application.Session.GetDefaultFolder(OlDefaultFolders.olFolderSentMail);
+                MAPIFolder olOutbox = this.Application.Session.GetDefaultFolder(OlDefaultFolders.olFolderSentMail);
                 foreach (MailItem item in olOutbox.Items.OfType<MailItem>().ToList())
                 {
                     if (item.Subject.IndexOf(UniqueTorteBexTestMessageIdentifier) >= 0)
