@@ -265,8 +265,8 @@ namespace QuadeVo
 
             try
             {
-                MAPIFolder olOutbox = this.Application.Session.GetDefaultFolder(OlDefaultFolders.olFolderSentMail);
-                foreach (MailItem item in olOutbox.Items.OfType<MailItem>().ToList())
+                MAPIFolder olSentItems = this.Application.Session.GetDefaultFolder(OlDefaultFolders.olFolderSentMail);
+                foreach (MailItem item in olSentItems.Items.OfType<MailItem>().ToList())
                 {
                     if (item.Subject.IndexOf(UniqueTorteBexTestMessageIdentifier) >= 0)
                     {
